@@ -156,7 +156,7 @@ public class CircleScript : MonoBehaviour
     {
         Debug.Log("New Loop");
         // Shrinks the time bar by Timer relative to its 0.7 start, e.g. 0.35 gives half width.
-        rectTransform.localScale = new Vector2 (1 * Timer/0.7f, rectTransform.localScale.y);
+        rectTransform.localScale = new Vector2 (1 * (Timer > 0f ? Timer : 0f)/0.7f, rectTransform.localScale.y);
 
         yield return new WaitForSeconds(1f);
 

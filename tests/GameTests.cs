@@ -135,6 +135,7 @@ public class GameTests
         Assert.True(Find("CATSad").activeSelf && Find("LoseText").activeSelf && Find("GreyScreen").activeSelf);
         Assert.Null(Find("target").GetComponent<AIMovement>());
         Program.Play(3.5f, true);
+        Assert.Equal(0, Find("time bar").transform.localScale.x);
         Assert.False(Find("WinText").activeSelf);
         Program.Play(1.5f);
         Assert.Equal("Menu", Scene);
