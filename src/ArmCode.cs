@@ -15,8 +15,6 @@ public class ArmCode : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 difference = Input.mousePosition;
-
         Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // The x part is the mouse world x itself, not relative to the arm's x.
         Vector2 direction = new Vector2(mousePosition.x, mousePosition.y - transform.position.y);

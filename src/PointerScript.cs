@@ -10,8 +10,6 @@ public class PointerScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 difference = Input.mousePosition;
-
         // The resulting z is the camera's depth, so the pointer is placed at that z too.
         Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         
